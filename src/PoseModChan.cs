@@ -1,0 +1,254 @@
+using _UnityEngine;
+using kgcorlib;
+using kgpmcmds;
+using System;
+using System.IO;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace posemod_yanscmds
+{
+    /// <summary>
+    /// Hooks called by the posing tool for this game. The scene hooks run with the new scene name
+    /// already set and do nothing here.
+    /// </summary>
+    public static class PoseModChan
+    {
+
+        //////////////////////////////
+        // BASE COMMAND STARTS HERE //
+        //////////////////////////////
+
+        public static void OnGameStart()
+        {
+            // Executed when player is in the main menu.
+            // When player is in the main menu, some base variables (not set in invisible scenes) may be set. This is heavily complex, though.
+            // Also executed when changed scene, but only in scenes owned by the base game. No mods should use this command.
+        }
+
+        public static void OnSceneOpen_SchoolScene()
+        {
+            // Executed when switched a scene.
+            // The name of the scene is already started in SceneManager.
+        }
+
+        public static void OnSceneOpen_HomeScene()
+        {
+            // Executed when switched a scene.
+            // The name of the scene is already started in SceneManager.
+        }
+
+        public static void OnSceneOpen_WelcomeScene()
+        {
+            // Executed when switched a scene.
+            // The name of the scene is already started in SceneManager.
+        }
+
+        public static void OnSceneOpen_TitleScene()
+        {
+            // Executed when switched a scene.
+            // The name of the scene is already started in SceneManager.
+        }
+
+        /// <summary>
+        /// On this scene the tool is asked to force a crash with argument 0.
+        /// </summary>
+        public static void OnSceneOpen_DiscordScene()
+        {
+            // During this scene, the game crashes afterwards.
+            PoseModCommands.forcecrash(0);
+        }
+
+        public static string ThisGameName()
+        {
+            // The tool uses this identifier to tell which game it is attached to.
+            return "YandereSimulator";
+        }
+
+        /// <summary>
+        /// Assumes obj carries a StudentScript; any other object makes SS null and the return
+        /// throws.
+        /// </summary>
+        public static UnityEngine.Object CharacterAnim(GameObject obj)
+        {
+            // Some features of PoseMod requires the game to return an animation component.
+            // You are not required to implement this command for mods which does not have any additional animation.
+            StudentScript SS = obj.GetComponent<StudentScript>();
+            return SS.CharacterAnimation;
+        }
+
+        public static UnityEngine.Object[] CharacterAnims(GameObject obj)
+        {
+            // Some features of PoseMod requires the game to return all animation clips from an animation component.
+            StudentScript SS = obj.GetComponent<StudentScript>();
+            // The array is sized from GetClipCount, and the loop below fills it with one clip per
+            // enumerated state.
+            UnityEngine.Object[] ABC = new UnityEngine.Object[SS.CharacterAnimation.GetClipCount()];
+            int A = 0;
+            foreach (AnimationState XY in SS.CharacterAnimation)
+            {
+                ABC[A++] = XY.clip;
+            }
+            return ABC;
+        }
+
+        //////////////////////////////
+        // BASE COMMAND ENDS HERE   //
+        //////////////////////////////
+
+        // The commands here are useful commands regarding to kg_PoseMod.
+        
+        public static float YanSim_GetAtmosphere()
+        {
+            return SchoolGlobals.SchoolAtmosphere;
+        }
+
+        /// <summary>
+        /// Writes the global value first, then asks the student manager to reapply it. Without that
+        /// call the scene keeps showing the old atmosphere.
+        /// </summary>
+        public static void YanSim_SetAtmosphere(float value)
+        {
+            SchoolGlobals.SchoolAtmosphere = value;
+            StudentManagerScript SMS = GameObject.FindObjectOfType<StudentManagerScript>();
+            SMS.SetAtmosphere();
+        }
+
+        public static Component[] YanSim_GetStudents()
+        {
+            // Returns every active StudentScript in the scene. The array is empty when no students
+            // are loaded.
+            return GameObject.FindObjectsOfType<StudentScript>();
+        }
+
+        /// <summary>
+        /// Renders one student into a 512x512 window. Update then saves the screen as a PNG named
+        /// after the student and reloads the game.
+        /// </summary>
+        public class ObjPortrait : MonoBehaviour
+        {
+            public float PortraitTimer;
+            public string PortraitStudName;
+
+            public void CreateDefaultPortrait()
+            {
+                CreatePortrait(kg_PoseMod2.EditCharacter.GetComponent<StudentScript>(), "PortraitPose");
+            }
+
+            public void CreatePortrait(StudentScript student, string PoseName)
+            {
+                YandereScript A = GameObject.FindObjectOfType<YandereScript>();
+                // The window is forced square at 512 pixels so the saved screenshot matches the
+                // 512x512 backdrop image.
+                Screen.SetResolution(512, 512, false);
+                A.HeartCamera.enabled = false;
+                // The HUD and the player's heart camera are hidden so only the student and
+                // backdrop appear in the capture.
+                GameObject.FindObjectOfType<DemonPortalScript>().HUD.active = false;
+                kg_PoseMod2.CloseMenu();
+
+                GameObject portraitScene = new GameObject("PortraitScene");
+                // The portrait set is built 100 units above the origin, apart from the school
+                // geometry.
+                portraitScene.transform.position = new Vector3(0f, 100f, 0f);
+
+                StudentScript studentScript = student;
+                GameObject portraitSpot = new GameObject("PortraitSpot");
+                GameObject gameObject = new GameObject("PortraitCamera");
+                studentScript.transform.localScale = Vector3.one;
+
+                portraitSpot.transform.parent = portraitScene.transform;
+                if (!student.Male)
+                {
+                    portraitSpot.transform.localPosition = Vector3.zero;
+                }
+                else
+                {
+                    // Male students sit 0.01 units lower than female students.
+                    portraitSpot.transform.localPosition = new Vector3(0f, -0.01f, 0f);
+                }
+
+                portraitSpot.transform.localEulerAngles = Vector3.zero;
+
+                gameObject.transform.parent = portraitScene.transform;
+                // The camera stands 1.475 units up and 0.5 forward, turned 180 degrees to face the
+                // spot. That frames the head at the orthographic size set below.
+                gameObject.transform.localPosition = new Vector3(0f, 1.475f, 0.5f);
+                gameObject.transform.localEulerAngles = new Vector3(0f, -180f, 0f);
+                gameObject.AddComponent<Camera>();
+
+                GameObject gameObject3 = new GameObject("Canvas");
+                gameObject3.AddComponent<Canvas>();
+                Canvas component2 = gameObject3.GetComponent<Canvas>();
+                gameObject3.transform.parent = gameObject.transform;
+                // The canvas sits 1 unit from the camera, and the far clip is 2, so the backdrop
+                // image renders behind the student.
+                component2.planeDistance = 1f;
+                gameObject3.transform.localPosition = new Vector3(0f, 0f, 1f);
+                component2.renderMode = RenderMode.ScreenSpaceCamera;
+                component2.worldCamera = gameObject.GetComponent<Camera>();
+                RawImage rawImage = new GameObject().AddComponent<RawImage>();
+                rawImage.transform.parent = component2.transform;
+                Texture2D texture2D = new Texture2D(0, 0);
+                // Reads Student_0.png from StreamingAssets/Portraits as the backdrop. The file
+                // must exist, or ReadAllBytes throws.
+                texture2D.LoadImage(File.ReadAllBytes(Application.streamingAssetsPath + "/Portraits/Student_0.png"));
+                rawImage.texture = texture2D;
+                rawImage.transform.localScale = Vector3.one;
+                rawImage.transform.localPosition = Vector3.zero;
+                rawImage.GetComponent<RectTransform>().sizeDelta = new Vector2(512f, 512f);
+                rawImage.GetComponent<RectTransform>().localPosition = new Vector3(0f, 0f, 1f);
+                rawImage.GetComponent<RectTransform>().localScale = new Vector3(1f, 1f, 1f);
+
+                // The player's RPG camera is turned off so the portrait camera is the only one
+                // rendering.
+                GameObject.FindObjectOfType<YandereScript>().RPGCamera.gameObject.GetComponent<Camera>().enabled = false;
+
+                Camera component3 = gameObject.GetComponent<Camera>();
+                component3.clearFlags = CameraClearFlags.SolidColor;
+                component3.backgroundColor = new Color(0f, 0f, 0f);
+                component3.orthographic = true;
+                component3.orthographicSize = 0.235f;
+                component3.farClipPlane = 2f;
+                component3.nearClipPlane = 0.01f;
+                component3.depth = -1f;
+
+                // Movement, pathfinding and the current animation are stopped first, so nothing
+                // pulls the student off the spot before the pose loads.
+                studentScript.Stop = true;
+                studentScript.ClubActivity = true;
+                studentScript.Pathfinding.canMove = false;
+                studentScript.Pathfinding.canSearch = false;
+                studentScript.CharacterAnimation.Stop();
+                studentScript.transform.position = portraitSpot.transform.position;
+                studentScript.transform.rotation = portraitSpot.transform.rotation;
+
+                kg_PoseMod2.LoadPose(PoseName, studentScript.gameObject);
+
+                // The student's object name becomes the screenshot file name.
+                PortraitStudName = student.name;
+            }
+
+            /// <summary>
+            /// After 1.5 s the screenshot is requested on every frame until 1.65 s, giving the pose
+            /// several frames to settle. After that the resolution returns to 1920x1080 and
+            /// LoadingScene is loaded.
+            /// </summary>
+            public void Update()
+            {
+                PortraitTimer += Time.deltaTime;
+                if (PortraitTimer >= 1.5f)
+                {
+                    Assembly_ScreenCaptureModule.CaptureScreenshot(Application.streamingAssetsPath + "/Portraits/" + PortraitStudName + ".png");
+                    if (PortraitTimer >= 1.65f)
+                    {
+                        Screen.SetResolution(1920, 1080, false);
+                        Application.LoadLevel("LoadingScene");
+                    }
+                }
+            }
+        }
+
+    }
+
+}
