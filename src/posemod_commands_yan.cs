@@ -3035,6 +3035,14 @@ namespace posemod_yanscmds
 
         public static void replaceaudio(string audiofilename, GameObject audiosource)
         {
+            try
+            {
+                WWW www=new WWW("file:///"+kg_PoseMod2.Dir_PoseMod+ "Sounds/"+audiofilename);
+                while (!www.isDone){}
+                audiosource.GetComponent<AudioSource>().clip=www.GetAudioClip();
+                www.Dispose();
+            }
+            catch { }
         }
 
 

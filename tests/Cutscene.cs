@@ -1,0 +1,41 @@
+using System;
+using System.IO;
+using kgpmcmds;
+using posemod_yanscmds;
+using UnityEngine;
+using Xunit;
+
+// The stand-in scene is one static scene: tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace tests
+{
+    /// <summary>
+    /// Joins the command set as the posing tool does, on a fresh school scene and its own
+    /// StreamingAssets folder.
+    /// </summary>
+    public static class Cutscene
+    {
+        public static posemod_commands_yan Start()
+        {
+            SchoolScene.Load();
+            Application.streamingAssetsPath = Path.Combine(Path.GetTempPath(), "posemod_tests_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Application.streamingAssetsPath + "/PoseMod/Sounds");
+            posemod_commands_yan commands = new GameObject("PoseModCommands").AddComponent<posemod_commands_yan>();
+            commands.ThisCutscene = new PoseModCommands { _Tex = new Texture2D(64, 64) { name = "Tex" }, _Tex2 = new Texture2D(128, 32) { name = "Tex2" } };
+            commands.OnRun();
+            return commands;
+        }
+
+        public static StudentScript Student(int index)
+        {
+            return UnityEngine.Object.FindObjectOfType<StudentManagerScript>().Students[index];
+        }
+
+        public static void Frames(int count, float deltaTime)
+        {
+            for (int i = 0; i < count; i++)
+                Scene.Step(deltaTime);
+        }
+    }
+}
