@@ -60,6 +60,7 @@ namespace example
                 }
                 Scene.Step(FrameTime);
             }
+            Console.WriteLine("The tool was asked to start: [" + string.Join(", ", kg_PoseMod2.StartedCutscenes) + "]");
             return 0;
         }
 
