@@ -32,6 +32,15 @@ namespace tests
             return UnityEngine.Object.FindObjectOfType<StudentManagerScript>().Students[index];
         }
 
+        /// <summary>
+        /// A PNG's signature and header, all that the texture stand-in reads.
+        /// </summary>
+        public static void Png(string path, int width, int height)
+        {
+            byte[] png = { 137, 80, 78, 71, 13, 10, 26, 10, 0, 0, 0, 13, 73, 72, 68, 82, 0, 0, (byte)(width >> 8), (byte)width, 0, 0, (byte)(height >> 8), (byte)height, 8, 2, 0, 0, 0 };
+            File.WriteAllBytes(path, png);
+        }
+
         public static void Frames(int count, float deltaTime)
         {
             for (int i = 0; i < count; i++)
