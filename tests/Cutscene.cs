@@ -41,6 +41,30 @@ namespace tests
             File.WriteAllBytes(path, png);
         }
 
+        /// <summary>
+        /// A silent 8 kHz, mono, 16-bit WAV file of that many seconds, in the tool's Sounds folder.
+        /// </summary>
+        public static void Wav(string name, float seconds)
+        {
+            int size = (int)(8000 * 2 * seconds);
+            MemoryStream wav = new MemoryStream();
+            BinaryWriter w = new BinaryWriter(wav);
+            w.Write("RIFF".ToCharArray());
+            w.Write(36 + size);
+            w.Write("WAVEfmt ".ToCharArray());
+            w.Write(16);
+            w.Write((short)1);
+            w.Write((short)1);
+            w.Write(8000);
+            w.Write(16000);
+            w.Write((short)2);
+            w.Write((short)16);
+            w.Write("data".ToCharArray());
+            w.Write(size);
+            w.Write(new byte[size]);
+            File.WriteAllBytes(Application.streamingAssetsPath + "/PoseMod/Sounds/" + name, wav.ToArray());
+        }
+
         public static void Frames(int count, float deltaTime)
         {
             for (int i = 0; i < count; i++)
