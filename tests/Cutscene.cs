@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using kgpmcmds;
 using posemod_yanscmds;
 using UnityEngine;
@@ -46,23 +47,11 @@ namespace tests
         /// </summary>
         public static void Wav(string name, float seconds)
         {
-            int size = (int)(8000 * 2 * seconds);
-            MemoryStream wav = new MemoryStream();
-            BinaryWriter w = new BinaryWriter(wav);
-            w.Write("RIFF".ToCharArray());
-            w.Write(36 + size);
-            w.Write("WAVEfmt ".ToCharArray());
-            w.Write(16);
-            w.Write((short)1);
-            w.Write((short)1);
-            w.Write(8000);
-            w.Write(16000);
-            w.Write((short)2);
-            w.Write((short)16);
-            w.Write("data".ToCharArray());
-            w.Write(size);
-            w.Write(new byte[size]);
-            File.WriteAllBytes(Application.streamingAssetsPath + "/PoseMod/Sounds/" + name, wav.ToArray());
+            int size = (int)(16000 * seconds);
+            // "RIFF", size, "WAVE", "fmt ", 16, PCM and 1 channel, 8000 Hz, 16000 bytes/s,
+            // 2-byte frames of 16 bits, "data", size.
+            int[] header = { 0x46464952, 36 + size, 0x45564157, 0x20746D66, 16, 0x00010001, 8000, 16000, 0x00100002, 0x61746164, size };
+            File.WriteAllBytes(Application.streamingAssetsPath + "/PoseMod/Sounds/" + name, header.SelectMany(BitConverter.GetBytes).Concat(new byte[size]).ToArray());
         }
 
         public static void Frames(int count, float deltaTime)

@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using kgpmcmds;
 using posemod_yanscmds;
@@ -54,6 +55,38 @@ namespace tests
             Assert.Equal(80f, commands.Yan.StudentManager.Atmosphere);
             Assert.Equal(50f, commands.Yan.Sanity);
             Assert.True(commands.Yan.SanityBased);
+        }
+
+        [Fact]
+        public void J2_PortraitIsWrittenUnderTheStudentsName()
+        {
+            Cutscene.Start();
+            StudentScript student = Cutscene.Student(2);
+            string portraits = Application.streamingAssetsPath + "/Portraits/";
+            Directory.CreateDirectory(portraits);
+            Cutscene.Png(portraits + "Student_0.png", 512, 512);
+
+            new GameObject("Portrait").AddComponent<PoseModChan.ObjPortrait>().CreatePortrait(student, "Wave");
+            Assert.False(Object.FindObjectOfType<YandereScript>().RPGCamera.enabled || kg_PoseMod2.MenuOpen);
+            Assert.Equal(new Vector3(0f, 99.99f, 0f), student.transform.position);
+            Assert.Same(student.gameObject, kg_PoseMod2.PosedObject);
+            Cutscene.Frames(7, 0.25f);
+
+            byte[] png = File.ReadAllBytes(portraits + "Student_2.png");
+            Assert.Equal(new byte[] { 0, 0, 2, 0, 0, 0, 2, 0 }, png.Skip(16).Take(8));
+            Assert.Equal("LoadingScene", Application.loadedLevelName);
+            Assert.Equal(1920, Screen.width);
+        }
+
+        [Fact]
+        public void J2_MissingBackdropThrowsAndWritesNothing()
+        {
+            Cutscene.Start();
+            kg_PoseMod2.EditCharacter = Cutscene.Student(1).gameObject;
+
+            Assert.ThrowsAny<IOException>(() => new GameObject("Portrait").AddComponent<PoseModChan.ObjPortrait>().CreateDefaultPortrait());
+
+            Assert.False(Directory.Exists(Application.streamingAssetsPath + "/Portraits"));
         }
     }
 }

@@ -42,6 +42,7 @@ public static class SchoolScene
         NotificationManagerScript notifications = new GameObject("NotificationManager").AddComponent<NotificationManagerScript>();
         notifications.NotificationLabel = Child("NotificationLabel", uiRoot.transform).AddComponent<UILabel>();
         new GameObject("AstarPath").AddComponent<AstarPath>();
+        new GameObject("Spy").AddComponent<SpyScript>();
         JukeboxScript jukebox = new GameObject("Jukebox").AddComponent<JukeboxScript>();
 
         DoorScript door = new GameObject("Door").AddComponent<DoorScript>();
