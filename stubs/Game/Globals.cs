@@ -58,7 +58,6 @@ public enum PersonaType
 public enum ClubType
 {
     None,
-    Cooking,
     Drama,
     Occult,
     Art,
@@ -82,8 +81,7 @@ public enum SubtitleType
 
 public enum NotificationType
 {
-    Undefined,
-    Info
+    Undefined
 }
 
 public enum PromptOwnerType

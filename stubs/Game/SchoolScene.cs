@@ -141,7 +141,6 @@ public static class SchoolScene
         go.transform.position = position;
         StudentScript student = go.AddComponent<StudentScript>();
         StudentJson json = manager.JSON.Students[id];
-        student.StudentManager = manager;
         student.JSON = manager.JSON;
         student.StudentID = id;
         student.Name = json.Name;

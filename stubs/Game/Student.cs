@@ -6,7 +6,6 @@ using UnityEngine;
 
 public class StudentScript : MonoBehaviour
 {
-    public StudentManagerScript StudentManager;
     public JsonScript JSON;
     public CosmeticScript Cosmetic;
     public PromptScript Prompt;

@@ -10,8 +10,7 @@ namespace UnityEngine
         Default = 0,
         Once = 1,
         Loop = 2,
-        PingPong = 4,
-        ClampForever = 8
+        PingPong = 4
     }
 
     public class AnimationClip : Object

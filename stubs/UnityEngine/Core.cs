@@ -246,11 +246,6 @@ namespace UnityEngine
             return gameObject.GetComponent<T>();
         }
 
-        public T GetComponentInChildren<T>()
-        {
-            return gameObject.GetComponentInChildren<T>();
-        }
-
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
             return gameObject.GetComponentsInChildren<T>(includeInactive);

@@ -133,8 +133,7 @@ namespace UnityEngine
     public enum RenderMode
     {
         ScreenSpaceOverlay,
-        ScreenSpaceCamera,
-        WorldSpace
+        ScreenSpaceCamera
     }
 
     public class Canvas : Behaviour

@@ -34,8 +34,7 @@ namespace UnityEngine.Video
 {
     public enum VideoRenderMode
     {
-        CameraFarPlane,
-        CameraNearPlane
+        CameraFarPlane
     }
 
     public class VideoPlayer : Behaviour

@@ -39,11 +39,6 @@ namespace UnityEngine
         {
             return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
         }
-
-        public override string ToString()
-        {
-            return "(" + x + ", " + y + ", " + z + ")";
-        }
     }
 
     public struct Vector2
@@ -113,11 +108,6 @@ namespace UnityEngine
         public override int GetHashCode()
         {
             return r.GetHashCode() ^ g.GetHashCode() ^ b.GetHashCode() ^ a.GetHashCode();
-        }
-
-        public override string ToString()
-        {
-            return "RGBA(" + r + ", " + g + ", " + b + ", " + a + ")";
         }
     }
 
