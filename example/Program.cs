@@ -56,7 +56,8 @@ namespace example
                 }
                 catch (Exception e)
                 {
-                    Console.WriteLine("  ! " + (e is TargetInvocationException ? e.InnerException : e).GetType().Name + ": " + (e is TargetInvocationException ? e.InnerException : e).Message);
+                    Exception error = e is TargetInvocationException ? e.InnerException : e;
+                    Console.WriteLine("  ! " + error.GetType().Name + ": " + error.Message);
                 }
                 Scene.Step(FrameTime);
             }

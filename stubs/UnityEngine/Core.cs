@@ -267,8 +267,7 @@ namespace UnityEngine
         /// </summary>
         public void Invoke(string methodName, float time)
         {
-            Scene.Invokes.Add(new KeyValuePair<float, Action>(Time.time + time, () =>
-                GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null)?.Invoke(this, null)));
+            Scene.Invokes.Add(new KeyValuePair<float, Action>(Time.time + time, () => Scene.CallByName(this, methodName)));
         }
     }
 
@@ -366,14 +365,23 @@ namespace UnityEngine
                 if (behaviour.destroyed || behaviour.gameObject.destroyed || !behaviour.enabled || !which(behaviour))
                     continue;
                 before(behaviour);
-                try
-                {
-                    behaviour.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null)?.Invoke(behaviour, null);
-                }
-                catch (TargetInvocationException e)
-                {
-                    ExceptionDispatchInfo.Capture(e.InnerException).Throw();
-                }
+                CallByName(behaviour, method);
+            }
+        }
+
+        /// <summary>
+        /// Calls the object's method of that name without parameters, public or not, as the engine
+        /// does; a name it lacks does nothing. An error in the method escapes as itself.
+        /// </summary>
+        internal static void CallByName(MonoBehaviour behaviour, string method)
+        {
+            try
+            {
+                behaviour.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null)?.Invoke(behaviour, null);
+            }
+            catch (TargetInvocationException e)
+            {
+                ExceptionDispatchInfo.Capture(e.InnerException).Throw();
             }
         }
     }
