@@ -52,7 +52,13 @@ namespace example
                         Console.WriteLine("  waited");
                         continue;
                     }
-                    Console.WriteLine("  = " + Show(Run(words[0], words.Skip(1).ToArray())));
+                    if (words[0] == "press")
+                    {
+                        Input.Press(words[1]);
+                        Console.WriteLine("  pressed");
+                    }
+                    else
+                        Console.WriteLine("  = " + Show(Run(words[0], words.Skip(1).ToArray())));
                 }
                 catch (Exception e)
                 {

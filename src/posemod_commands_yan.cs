@@ -48,9 +48,12 @@ namespace posemod_yanscmds
 
             public AudioSource AudioSourceReference;
 
+            public float Pitch;
+
             public void MonitorSound(AudioSource audioSourceReference)
             {
                 AudioSourceReference=audioSourceReference;
+                Pitch=audioSourceReference.pitch;
 
                 Monitor=true;
             }
@@ -73,9 +76,9 @@ namespace posemod_yanscmds
                 }
 
                 // Pitch follows Time.timeScale, so slow motion or a pause also slows or silences
-                // the sound. A scale of 0.5 plays at half pitch, and 0 stops it audibly. This also
-                // overrides any pitch set in playsound4.
-                AudioSourceReference.pitch=Time.timeScale;
+                // the sound. A scale of 0.5 plays at half the pitch the source was given, and 0
+                // stops it audibly.
+                AudioSourceReference.pitch=Pitch*Time.timeScale;
             }
         }
 
@@ -1601,7 +1604,7 @@ namespace posemod_yanscmds
 
         /// <summary>
         /// Reads from StreamingAssets/PoseMod/Sounds and not from Dir_PoseMod. The pitch set here
-        /// is replaced by Time.timeScale on the next frame.
+        /// is kept, scaled by Time.timeScale from the next frame on.
         /// </summary>
         public static void playsound4(string fileName, bool loop, GameObject obj, float volume, float pitch)
         {
@@ -2910,9 +2913,10 @@ namespace posemod_yanscmds
 
 
         /// <summary>
-        /// Builds a fresh interaction prompt by cloning the first PromptScript whose OwnerType is
-        /// Undefined. If no such prompt exists in the scene, tempPromptObj stays null and the
-        /// Instantiate call fails.
+        /// Builds a fresh interaction prompt at obj, showing textName, by cloning the first
+        /// PromptScript whose OwnerType is Undefined. Pressing key starts cutscene, and with once
+        /// only the first press does. If no such prompt exists in the scene, tempPromptObj stays
+        /// null and the Instantiate call fails.
         /// </summary>
         public static void newprompt(GameObject obj, string textName, string key, string cutscene, bool once)
         {
@@ -2949,11 +2953,17 @@ namespace posemod_yanscmds
             // Awake is invoked by reflection so the clone runs its own set-up after the flags
             // above are forced on.
             prompt.GetMethod("Awake").Invoke(prompt, new object[0]);
-            prompt.transform.position=new Vector3(5, 0.5f, 0);
+            prompt.transform.position=obj.transform.position;
+            // Uses the same five-space prefix as promptlabeltext.
+            prompt.Label[0].text="     "+textName;
 
-            // A separate PromptEnabler object holds the clone enabled from now on. Each call to
-            // newprompt leaves one more such object in the scene.
-            new GameObject().AddComponent<PromptEnabler>().Prompt=prompt;
+            // A separate PromptEnabler object holds the clone enabled from now on and watches
+            // the key. Each call to newprompt leaves one more such object in the scene.
+            PromptEnabler enabler=new GameObject().AddComponent<PromptEnabler>();
+            enabler.Prompt=prompt;
+            enabler.Key=key;
+            enabler.Cutscene=cutscene;
+            enabler.Once=once;
         }
 
 
@@ -2962,11 +2972,15 @@ namespace posemod_yanscmds
         /// <summary>
         /// Keeps a cloned prompt switched on by re-enabling it in every LateUpdate. Whatever
         /// disables the prompt earlier in the frame is undone before rendering, for as long as this
-        /// object exists.
+        /// object exists. Each press of Key starts Cutscene; with Once, the first press also
+        /// removes the prompt and this object.
         /// </summary>
         public class PromptEnabler : MonoBehaviour
         {
             public PromptScript Prompt;
+            public string Key;
+            public string Cutscene;
+            public bool Once;
 
             /// <summary>
             /// LateUpdate runs after every Update, so this assignment is the last word each frame.
@@ -2974,6 +2988,17 @@ namespace posemod_yanscmds
             public void LateUpdate()
             {
                 Prompt.enabled=true;
+
+                if (Input.GetKeyDown(Key))
+                {
+                    kg_PoseMod2.StartCutscene(Cutscene, false);
+
+                    if (Once)
+                    {
+                        Destroy(Prompt.gameObject);
+                        Destroy(gameObject);
+                    }
+                }
             }
         }
 

@@ -50,13 +50,13 @@ namespace tests
             GameObject speaker = new GameObject("Speaker");
             speaker.transform.position = new Vector3(1f, 0f, 1f);
             C.playsound3("bell.wav", false, speaker, 1f);
-            C.playsound3("bell.wav", true, speaker, 1f);
+            C.playsound4("bell.wav", true, speaker, 1f, 2f);
             AudioSource once = speaker.GetComponentsInChildren<AudioSource>(true)[0];
             AudioSource looping = speaker.GetComponentsInChildren<AudioSource>(true)[1];
             Time.timeScale = 0.5f;
 
             Cutscene.Frames(2, 0.2f);
-            Assert.Equal(0.5f, once.pitch);
+            Assert.Equal(new[] { 0.5f, 1f }, new[] { once.pitch, looping.pitch });
             Assert.True(once.enabled);
             Assert.Equal(2, speaker.GetComponentsInChildren<C.pm_SoundMonitor>(true).Length);
 

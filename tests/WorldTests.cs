@@ -98,18 +98,29 @@ namespace tests
         {
             Cutscene.Start();
             PromptScript original = GameObject.Find("Locker").GetComponent<PromptScript>();
+            GameObject door = GameObject.Find("Door");
+            kg_PoseMod2.StartedCutscenes.Clear();
 
-            C.newprompt(original.gameObject, "Open", "E", "open.cutscene", true);
+            C.newprompt(door, "Open", "E", "open.cutscene", true);
             PromptScript clone = GameObject.Find("Locker(Clone)").GetComponent<PromptScript>();
             clone.enabled = false;
             Cutscene.Frames(1, 0.1f);
 
             Assert.True(clone.enabled);
             Assert.False(clone.DisableAtStart || clone.Hidden);
-            Assert.Equal(new Vector3(5f, 0.5f, 0f), clone.transform.position);
+            Assert.Equal(door.transform.position, clone.transform.position);
+            Assert.Equal("     Open", clone.Label[0].text);
             Assert.All(clone.AcceptingInput.Concat(clone.ButtonActive), Assert.True);
-            Assert.NotSame(original.Label[0], clone.Label[0]);
+            Assert.Empty(kg_PoseMod2.StartedCutscenes);
+            for (int i = 0; i < 2; i++)
+            {
+                Input.Press("E");
+                Cutscene.Frames(1, 0.1f);
+            }
+            Assert.Equal(new[] { "open.cutscene" }, kg_PoseMod2.StartedCutscenes);
+            Assert.Null(GameObject.Find("Locker(Clone)"));
             Assert.True(original.DisableAtStart);
+            Assert.Empty(original.Label[0].text);
             Assert.All(original.AcceptingInput.Concat(original.ButtonActive), Assert.False);
         }
 

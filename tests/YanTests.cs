@@ -104,21 +104,9 @@ namespace tests
             commands.settime(540f);
             Cutscene.Frames(3, 0.1f);
             commands.settime(600f);
-            Cutscene.Frames(3, 0.1f);
-            Assert.Equal(new[] { "ninth.cutscene" }, kg_PoseMod2.StartedCutscenes);
-        }
-
-        [Fact]
-        public void J6_PassedHourStartsAtOnce()
-        {
-            posemod_commands_yan commands = Cutscene.Start();
-            kg_PoseMod2.StartedCutscenes.Clear();
-            commands.settime(570f);
-
             posemod_commands_yan.attimestartevent(8f, "late.cutscene");
             Cutscene.Frames(1, 0.1f);
-
-            Assert.Equal(new[] { "late.cutscene" }, kg_PoseMod2.StartedCutscenes);
+            Assert.Equal(new[] { "ninth.cutscene", "late.cutscene" }, kg_PoseMod2.StartedCutscenes);
         }
 
         [Fact]

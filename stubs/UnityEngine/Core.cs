@@ -1,5 +1,5 @@
-// Stand-in for the engine (UnityEngine): objects, components, transforms, the one scene and its
-// frame step. Plain, not a rebuild: only what the command set and the other stand-ins call.
+// Stand-in for the engine (UnityEngine): objects, components, transforms, the one scene, its
+// frame step and its keys. Plain, not a rebuild: only what the command set and the other stand-ins call.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -341,7 +341,8 @@ namespace UnityEngine
 
         /// <summary>
         /// Advances Time.time by deltaTime, calls Start once, then Update, then LateUpdate on the
-        /// enabled MonoBehaviours of active objects, and runs the Invoke calls that are due.
+        /// enabled MonoBehaviours of active objects, and runs the Invoke calls that are due. Keys
+        /// pressed before it count as pressed during it.
         /// </summary>
         public static void Step(float deltaTime)
         {
@@ -355,6 +356,7 @@ namespace UnityEngine
                 due.Value();
             }
             Call("LateUpdate", b => true, b => { });
+            Input.Pressed.Clear();
         }
 
         private static void Call(string method, Func<MonoBehaviour, bool> which, Action<MonoBehaviour> before)
@@ -383,6 +385,24 @@ namespace UnityEngine
             {
                 ExceptionDispatchInfo.Capture(e.InnerException).Throw();
             }
+        }
+    }
+
+    public static class Input
+    {
+        internal static readonly HashSet<string> Pressed = new HashSet<string>();
+
+        /// <summary>
+        /// The host presses a key; GetKeyDown sees it during the next frame step only.
+        /// </summary>
+        public static void Press(string key)
+        {
+            Pressed.Add(key);
+        }
+
+        public static bool GetKeyDown(string key)
+        {
+            return Pressed.Contains(key);
         }
     }
 }
