@@ -1,5 +1,6 @@
 // Stand-in for the engine (UnityEngine): objects, components, transforms, the one scene, its
-// frame step and its keys. Plain, not a rebuild: only what the command set and the other stand-ins call.
+// frame step and its keys. Plain, not a rebuild: only what the command set and the other
+// stand-ins call.
 using System;
 using System.Collections;
 using System.Collections.Generic;
