@@ -67,11 +67,12 @@ namespace posemod_yanscmds
                 if (!AudioSourceReference.isPlaying && Monitor)
                 {
                     // Cleanup order: stop this Update, disable the source, drop the clip
-                    // reference, then remove this monitor. The AudioSource component itself stays
-                    // on the object.
+                    // reference, then remove the AudioSource and this monitor, so repeated calls
+                    // leave no sources behind.
                     enabled=false;
                     AudioSourceReference.enabled=false;
                     AudioSourceReference.clip=null;
+                    Destroy(AudioSourceReference);
                     Destroy(this);
                 }
 
@@ -1701,7 +1702,7 @@ namespace posemod_yanscmds
             // Draws at half opacity behind the scene, starting from frame 100.
             theVideo.targetCameraAlpha=0.50f;
 
-             theVideo.url=new WWW(Application.streamingAssetsPath+ "/PoseMod/Videos/"+filename).url;
+             theVideo.url=Application.streamingAssetsPath+ "/PoseMod/Videos/"+filename;
              theVideo.frame=100;
              theVideo.isLooping = false;
 
@@ -1723,7 +1724,7 @@ namespace posemod_yanscmds
             theVideo.playOnAwake=false;
             theVideo.renderMode=VideoRenderMode.CameraFarPlane;
 
-             theVideo.url=new WWW(Application.streamingAssetsPath+ "/PoseMod/Videos/"+filename).url;
+             theVideo.url=Application.streamingAssetsPath+ "/PoseMod/Videos/"+filename;
 
             if (theVideo.url!=null)
             {
@@ -2279,7 +2280,8 @@ namespace posemod_yanscmds
 
         /// <summary>
         /// FindObjectsOfTypeAll also finds inactive students, so students hidden here can be shown
-        /// again.
+        /// again. It finds loaded prefab assets too, which are in no scene and are left alone, so
+        /// students spawned later are not hidden.
         /// </summary>
         public static void toggleallstudents(bool value)
         {
@@ -2288,12 +2290,14 @@ namespace posemod_yanscmds
             for (int i = 0; i < array.Length; i++)
             {
                 kID = array[i];
-                kID.gameObject.SetActive(value);
+                if (kID.gameObject.scene.IsValid())
+                    kID.gameObject.SetActive(value);
             }
         }
 
         /// <summary>
-        /// Also reaches inactive DynamicBones.
+        /// Also reaches inactive DynamicBones, but not those of loaded prefab assets, which are in
+        /// no scene.
         /// </summary>
         public static void toggleallphysics(bool value)
         {
@@ -2302,7 +2306,8 @@ namespace posemod_yanscmds
             for (int i = 0; i < array.Length; i++)
             {
                 kID = array[i];
-                kID.enabled = value;
+                if (kID.gameObject.scene.IsValid())
+                    kID.enabled = value;
             }
         }
 

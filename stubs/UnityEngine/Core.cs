@@ -157,6 +157,14 @@ namespace UnityEngine
             set { activeSelf = value; }
         }
 
+        /// <summary>
+        /// Valid while the object is in the one scene.
+        /// </summary>
+        public SceneManagement.Scene scene
+        {
+            get { return new SceneManagement.Scene(Scene.Objects.Contains(this)); }
+        }
+
         public bool activeInHierarchy
         {
             get { return activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
@@ -404,6 +412,24 @@ namespace UnityEngine
         public static bool GetKeyDown(string key)
         {
             return Pressed.Contains(key);
+        }
+    }
+}
+
+namespace UnityEngine.SceneManagement
+{
+    public struct Scene
+    {
+        private readonly bool valid;
+
+        public Scene(bool valid)
+        {
+            this.valid = valid;
+        }
+
+        public bool IsValid()
+        {
+            return valid;
         }
     }
 }
