@@ -1,4 +1,3 @@
-using _UnityEngine;
 using kgcorlib;
 using kgpmcmds;
 using System;
@@ -239,7 +238,7 @@ namespace posemod_yanscmds
                 PortraitTimer += Time.deltaTime;
                 if (PortraitTimer >= 1.5f)
                 {
-                    Assembly_ScreenCaptureModule.CaptureScreenshot(Application.streamingAssetsPath + "/Portraits/" + PortraitStudName + ".png");
+                    ScreenCapture.CaptureScreenshot(Application.streamingAssetsPath + "/Portraits/" + PortraitStudName + ".png");
                     if (PortraitTimer >= 1.65f)
                     {
                         Screen.SetResolution(1920, 1080, false);

@@ -1,12 +1,11 @@
-// Stand-in for the engine's screen capture module (_UnityEngine.Assembly_ScreenCaptureModule).
+// Stand-in for the engine's screen capture module (UnityEngine.ScreenCapture).
 // Nothing is rendered, so the PNG it writes has the screen's size and blank pixels.
 using System.IO;
 using System.IO.Compression;
-using UnityEngine;
 
-namespace _UnityEngine
+namespace UnityEngine
 {
-    public static class Assembly_ScreenCaptureModule
+    public static class ScreenCapture
     {
         public static void CaptureScreenshot(string filename)
         {
