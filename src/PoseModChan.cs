@@ -151,10 +151,9 @@ namespace posemod_yanscmds
                 // geometry.
                 portraitScene.transform.position = new Vector3(0f, 100f, 0f);
 
-                StudentScript studentScript = student;
                 GameObject portraitSpot = new GameObject("PortraitSpot");
                 GameObject gameObject = new GameObject("PortraitCamera");
-                studentScript.transform.localScale = Vector3.one;
+                student.transform.localScale = Vector3.one;
 
                 portraitSpot.transform.parent = portraitScene.transform;
                 if (!student.Male)
@@ -214,15 +213,15 @@ namespace posemod_yanscmds
 
                 // Movement, pathfinding and the current animation are stopped first, so nothing
                 // pulls the student off the spot before the pose loads.
-                studentScript.Stop = true;
-                studentScript.ClubActivity = true;
-                studentScript.Pathfinding.canMove = false;
-                studentScript.Pathfinding.canSearch = false;
-                studentScript.CharacterAnimation.Stop();
-                studentScript.transform.position = portraitSpot.transform.position;
-                studentScript.transform.rotation = portraitSpot.transform.rotation;
+                student.Stop = true;
+                student.ClubActivity = true;
+                student.Pathfinding.canMove = false;
+                student.Pathfinding.canSearch = false;
+                student.CharacterAnimation.Stop();
+                student.transform.position = portraitSpot.transform.position;
+                student.transform.rotation = portraitSpot.transform.rotation;
 
-                kg_PoseMod2.LoadPose(PoseName, studentScript.gameObject);
+                kg_PoseMod2.LoadPose(PoseName, student.gameObject);
 
                 // The student's object name becomes the screenshot file name.
                 PortraitStudName = student.name;

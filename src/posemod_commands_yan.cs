@@ -692,11 +692,11 @@ namespace posemod_yanscmds
 
         public void dostudhair2(StudentScript student, string hair)
         {
-            foreach (GameObject temp in Yan.Hairstyles)
+            foreach (GameObject style in Yan.Hairstyles)
             {
-                if (temp.name==hair)
+                if (style.name==hair)
                 {
-                    GameObject basePart=Instantiate<GameObject>(temp.gameObject);
+                    GameObject basePart=Instantiate<GameObject>(style);
                     basePart.active=true;
                     basePart.transform.SetParent(student.Head, false);
                 }
@@ -2100,8 +2100,7 @@ namespace posemod_yanscmds
         /// </summary>
         public static void riggedaccessoryattacher(GameObject obj, GameObject accessory, GameObject accessoryMaterials)
         {
-            GameObject go=new GameObject();
-            RiggedAccessoryAttacher___2 attacher=go.AddComponent<RiggedAccessoryAttacher___2>();
+            RiggedAccessoryAttacher___2 attacher=new GameObject().AddComponent<RiggedAccessoryAttacher___2>();
             attacher.enabled=false;
 
             Transform t;
@@ -2143,8 +2142,7 @@ namespace posemod_yanscmds
         /// </summary>
         public static void riggedaccessoryattacher2(GameObject obj, GameObject accessory, GameObject accessoryMaterials, string newName)
         {
-            GameObject go=new GameObject();
-            RiggedAccessoryAttacher___2 attacher=go.AddComponent<RiggedAccessoryAttacher___2>();
+            RiggedAccessoryAttacher___2 attacher=new GameObject().AddComponent<RiggedAccessoryAttacher___2>();
             attacher.enabled=false;
             attacher.NewName=newName;
             attacher.NameSet=false;
@@ -2335,8 +2333,7 @@ namespace posemod_yanscmds
             // A 0x0 texture is only a placeholder. LoadImage resizes it to the image's real
             // dimensions.
             var tex2=new Texture2D(0, 0);
-            string theTex2NL=kgcorlib.Generic.GetFile(filename);
-            tex2.LoadImage(File.ReadAllBytes(theTex2NL));
+            tex2.LoadImage(File.ReadAllBytes(kgcorlib.Generic.GetFile(filename)));
 
             CosmeticScript cos=student.Cosmetic;
 
@@ -2406,8 +2403,7 @@ namespace posemod_yanscmds
         public static void setstudentbodytexture(StudentScript student, string filename)
         {
             var tex1=new Texture2D(0, 0);
-            string theTex1NL=kgcorlib.Generic.GetFile(filename);
-            tex1.LoadImage(File.ReadAllBytes(theTex1NL));
+            tex1.LoadImage(File.ReadAllBytes(kgcorlib.Generic.GetFile(filename)));
 
             CosmeticScript cos=student.Cosmetic;
 
@@ -2579,7 +2575,7 @@ namespace posemod_yanscmds
         /// </summary>
         public static void studentanimation__weight(StudentScript student, string anim, int value)
         {
-            student.CharacterAnimation[anim].weight=(float)value;
+            student.CharacterAnimation[anim].weight=value;
         }
 
 
@@ -2793,22 +2789,18 @@ namespace posemod_yanscmds
         /// </summary>
         public static void allspritescolor(float r, float g, float b)
         {
-            UISprite[] temp=FindObjectsOfType<UISprite>();
-            UISprite sprite;
-            foreach (UISprite tempsprite in temp)
+            UISprite[] sprites=FindObjectsOfType<UISprite>();
+            foreach (UISprite sprite in sprites)
             {
-                sprite=tempsprite;
                 sprite.color=new Color(r, g, b, sprite.color.a);
             }
         }
 
         public static void allspritescolor(Color color)
         {
-            UISprite[] temp=FindObjectsOfType<UISprite>();
-            UISprite sprite;
-            foreach (UISprite tempsprite in temp)
+            UISprite[] sprites=FindObjectsOfType<UISprite>();
+            foreach (UISprite sprite in sprites)
             {
-                sprite=tempsprite;
                 sprite.color=color;
             }
         }
@@ -2821,23 +2813,19 @@ namespace posemod_yanscmds
         /// </summary>
         public static void alllabelscolor(float r, float g, float b)
         {
-            UILabel[] temp=FindObjectsOfType<UILabel>();
-            UILabel sprite;
-            foreach (UILabel tempsprite in temp)
+            UILabel[] labels=FindObjectsOfType<UILabel>();
+            foreach (UILabel label in labels)
             {
-                sprite=tempsprite;
-                sprite.color=new Color(r, g, b, sprite.color.a);
+                label.color=new Color(r, g, b, label.color.a);
             }
         }
 
         public static void alllabelscolor(Color color)
         {
-            UILabel[] temp=FindObjectsOfType<UILabel>();
-            UILabel sprite;
-            foreach (UILabel tempsprite in temp)
+            UILabel[] labels=FindObjectsOfType<UILabel>();
+            foreach (UILabel label in labels)
             {
-                sprite=tempsprite;
-                sprite.color=color;
+                label.color=color;
             }
         }
 
@@ -3016,9 +3004,8 @@ namespace posemod_yanscmds
 		/// </summary>
 		public static void  attimestartevent(float time, string cutscene)
         {
-            GameObject go =  new GameObject();
-            _CustomEvent device = go.AddComponent<_CustomEvent>();
-            device.StartEvent(time, cutscene);
+            _CustomEvent customEvent = new GameObject().AddComponent<_CustomEvent>();
+            customEvent.StartEvent(time, cutscene);
         }
 
 

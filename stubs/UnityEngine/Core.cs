@@ -146,11 +146,6 @@ namespace UnityEngine
             Scene.Objects.Add(this);
         }
 
-        public GameObject gameObject
-        {
-            get { return this; }
-        }
-
         public bool active
         {
             get { return activeSelf; }
