@@ -65,30 +65,30 @@ namespace posemod_yanscmds
         }
 
         /// <summary>
-        /// Assumes obj carries a StudentScript; any other object makes SS null and the return
-        /// throws.
+        /// Assumes obj carries a StudentScript; any other object makes student null and the
+        /// return throws.
         /// </summary>
         public static UnityEngine.Object CharacterAnim(GameObject obj)
         {
             // Some features of PoseMod requires the game to return an animation component.
             // You are not required to implement this command for mods which does not have any additional animation.
-            StudentScript SS = obj.GetComponent<StudentScript>();
-            return SS.CharacterAnimation;
+            StudentScript student = obj.GetComponent<StudentScript>();
+            return student.CharacterAnimation;
         }
 
         public static UnityEngine.Object[] CharacterAnims(GameObject obj)
         {
             // Some features of PoseMod requires the game to return all animation clips from an animation component.
-            StudentScript SS = obj.GetComponent<StudentScript>();
+            StudentScript student = obj.GetComponent<StudentScript>();
             // The array is sized from GetClipCount, and the loop below fills it with one clip per
             // enumerated state.
-            UnityEngine.Object[] ABC = new UnityEngine.Object[SS.CharacterAnimation.GetClipCount()];
-            int A = 0;
-            foreach (AnimationState XY in SS.CharacterAnimation)
+            UnityEngine.Object[] clips = new UnityEngine.Object[student.CharacterAnimation.GetClipCount()];
+            int index = 0;
+            foreach (AnimationState state in student.CharacterAnimation)
             {
-                ABC[A++] = XY.clip;
+                clips[index++] = state.clip;
             }
-            return ABC;
+            return clips;
         }
 
         //////////////////////////////
@@ -109,8 +109,8 @@ namespace posemod_yanscmds
         public static void YanSim_SetAtmosphere(float value)
         {
             SchoolGlobals.SchoolAtmosphere = value;
-            StudentManagerScript SMS = GameObject.FindObjectOfType<StudentManagerScript>();
-            SMS.SetAtmosphere();
+            StudentManagerScript studentManager = GameObject.FindObjectOfType<StudentManagerScript>();
+            studentManager.SetAtmosphere();
         }
 
         public static Component[] YanSim_GetStudents()
@@ -136,11 +136,11 @@ namespace posemod_yanscmds
 
             public void CreatePortrait(StudentScript student, string PoseName)
             {
-                YandereScript A = GameObject.FindObjectOfType<YandereScript>();
+                YandereScript yan = GameObject.FindObjectOfType<YandereScript>();
                 // The window is forced square at 512 pixels so the saved screenshot matches the
                 // 512x512 backdrop image.
                 Screen.SetResolution(512, 512, false);
-                A.HeartCamera.enabled = false;
+                yan.HeartCamera.enabled = false;
                 // The HUD and the player's heart camera are hidden so only the student and
                 // backdrop appear in the capture.
                 GameObject.FindObjectOfType<DemonPortalScript>().HUD.active = false;
@@ -152,7 +152,7 @@ namespace posemod_yanscmds
                 portraitScene.transform.position = new Vector3(0f, 100f, 0f);
 
                 GameObject portraitSpot = new GameObject("PortraitSpot");
-                GameObject gameObject = new GameObject("PortraitCamera");
+                GameObject portraitCamera = new GameObject("PortraitCamera");
                 student.transform.localScale = Vector3.one;
 
                 portraitSpot.transform.parent = portraitScene.transform;
@@ -168,30 +168,30 @@ namespace posemod_yanscmds
 
                 portraitSpot.transform.localEulerAngles = Vector3.zero;
 
-                gameObject.transform.parent = portraitScene.transform;
+                portraitCamera.transform.parent = portraitScene.transform;
                 // The camera stands 1.475 units up and 0.5 forward, turned 180 degrees to face the
                 // spot. That frames the head at the orthographic size set below.
-                gameObject.transform.localPosition = new Vector3(0f, 1.475f, 0.5f);
-                gameObject.transform.localEulerAngles = new Vector3(0f, -180f, 0f);
-                gameObject.AddComponent<Camera>();
+                portraitCamera.transform.localPosition = new Vector3(0f, 1.475f, 0.5f);
+                portraitCamera.transform.localEulerAngles = new Vector3(0f, -180f, 0f);
+                portraitCamera.AddComponent<Camera>();
 
-                GameObject gameObject3 = new GameObject("Canvas");
-                gameObject3.AddComponent<Canvas>();
-                Canvas component2 = gameObject3.GetComponent<Canvas>();
-                gameObject3.transform.parent = gameObject.transform;
+                GameObject canvasObject = new GameObject("Canvas");
+                canvasObject.AddComponent<Canvas>();
+                Canvas canvas = canvasObject.GetComponent<Canvas>();
+                canvasObject.transform.parent = portraitCamera.transform;
                 // The canvas sits 1 unit from the camera, and the far clip is 2, so the backdrop
                 // image renders behind the student.
-                component2.planeDistance = 1f;
-                gameObject3.transform.localPosition = new Vector3(0f, 0f, 1f);
-                component2.renderMode = RenderMode.ScreenSpaceCamera;
-                component2.worldCamera = gameObject.GetComponent<Camera>();
+                canvas.planeDistance = 1f;
+                canvasObject.transform.localPosition = new Vector3(0f, 0f, 1f);
+                canvas.renderMode = RenderMode.ScreenSpaceCamera;
+                canvas.worldCamera = portraitCamera.GetComponent<Camera>();
                 RawImage rawImage = new GameObject().AddComponent<RawImage>();
-                rawImage.transform.parent = component2.transform;
-                Texture2D texture2D = new Texture2D(0, 0);
+                rawImage.transform.parent = canvas.transform;
+                Texture2D backdrop = new Texture2D(0, 0);
                 // Reads Student_0.png from StreamingAssets/Portraits as the backdrop. The file
                 // must exist, or ReadAllBytes throws.
-                texture2D.LoadImage(File.ReadAllBytes(Application.streamingAssetsPath + "/Portraits/Student_0.png"));
-                rawImage.texture = texture2D;
+                backdrop.LoadImage(File.ReadAllBytes(Application.streamingAssetsPath + "/Portraits/Student_0.png"));
+                rawImage.texture = backdrop;
                 rawImage.transform.localScale = Vector3.one;
                 rawImage.transform.localPosition = Vector3.zero;
                 rawImage.GetComponent<RectTransform>().sizeDelta = new Vector2(512f, 512f);
@@ -202,14 +202,14 @@ namespace posemod_yanscmds
                 // rendering.
                 GameObject.FindObjectOfType<YandereScript>().RPGCamera.gameObject.GetComponent<Camera>().enabled = false;
 
-                Camera component3 = gameObject.GetComponent<Camera>();
-                component3.clearFlags = CameraClearFlags.SolidColor;
-                component3.backgroundColor = new Color(0f, 0f, 0f);
-                component3.orthographic = true;
-                component3.orthographicSize = 0.235f;
-                component3.farClipPlane = 2f;
-                component3.nearClipPlane = 0.01f;
-                component3.depth = -1f;
+                Camera camera = portraitCamera.GetComponent<Camera>();
+                camera.clearFlags = CameraClearFlags.SolidColor;
+                camera.backgroundColor = new Color(0f, 0f, 0f);
+                camera.orthographic = true;
+                camera.orthographicSize = 0.235f;
+                camera.farClipPlane = 2f;
+                camera.nearClipPlane = 0.01f;
+                camera.depth = -1f;
 
                 // Movement, pathfinding and the current animation are stopped first, so nothing
                 // pulls the student off the spot before the pose loads.

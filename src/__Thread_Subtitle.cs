@@ -18,10 +18,10 @@ namespace posemod_yanscmds
 
         public void Init(string theText, AudioClip aClip, float theTime, Color theColor)
         {
-            GameObject Download = GameObject.Find("EventSubtitle");
+            GameObject template = GameObject.Find("EventSubtitle");
             // Clones the scene's EventSubtitle label under the same parent, so the template itself
             // stays unchanged.
-            Subtitle = GameObject.Instantiate(Download, Download.transform.parent).transform;
+            Subtitle = GameObject.Instantiate(template, template.transform.parent).transform;
             Subtitle.gameObject.SetActive(true);
             InitY = Subtitle.localPosition.z;
             Subtitle.GetComponent<UILabel>().text = theText;

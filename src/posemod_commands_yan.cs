@@ -519,25 +519,25 @@ namespace posemod_yanscmds
         /// </summary>
         public void studstex(int material, bool male, bool teacher)
         {
-            StudentScript Student;
+            StudentScript student;
 
             StudentScript[] allStudents=FindObjectsOfType<StudentScript>();
 
             for (int i=0; i<allStudents.Length; i++)
             {
-                Student=allStudents[i];
+                student=allStudents[i];
 
-                if (Student.Male==male && Student.Teacher==teacher)
+                if (student.Male==male && student.Teacher==teacher)
                 {
-                    Student.Cosmetic.CasualTexture=ThisCutscene._Tex;
-                    Student.Cosmetic.SocksTexture=ThisCutscene._Tex;
+                    student.Cosmetic.CasualTexture=ThisCutscene._Tex;
+                    student.Cosmetic.SocksTexture=ThisCutscene._Tex;
                     // The uniform texture is _Tex merged with _Tex2.
-                    Student.Cosmetic.UniformTexture=Student.Cosmetic.TextureManager.MergeTextures(ThisCutscene._Tex, ThisCutscene._Tex2);
+                    student.Cosmetic.UniformTexture=student.Cosmetic.TextureManager.MergeTextures(ThisCutscene._Tex, ThisCutscene._Tex2);
 
-                    if (Student.Indoors)
-                        Student.MyRenderer.materials[material].mainTexture=Student.Cosmetic.UniformTexture;
+                    if (student.Indoors)
+                        student.MyRenderer.materials[material].mainTexture=student.Cosmetic.UniformTexture;
                     else
-                        Student.MyRenderer.materials[material].mainTexture=ThisCutscene._Tex;
+                        student.MyRenderer.materials[material].mainTexture=ThisCutscene._Tex;
                 }
             }
         }
@@ -1507,9 +1507,9 @@ namespace posemod_yanscmds
         /// </summary>
         public void subtitle__newfromsound(string theText, string theAudio, GameObject sourceObj, Color theColor)
         {
-            __Thread_Subtitle test=new GameObject().AddComponent<__Thread_Subtitle>();
-            test.Yan=FindObjectOfType<YandereScript>().transform;
-            test.SourceSpot=sourceObj.transform;
+            __Thread_Subtitle subtitle=new GameObject().AddComponent<__Thread_Subtitle>();
+            subtitle.Yan=FindObjectOfType<YandereScript>().transform;
+            subtitle.SourceSpot=sourceObj.transform;
 
             AudioClip newClip=null;
 
@@ -1526,7 +1526,7 @@ namespace posemod_yanscmds
                 }
                 catch { }
 
-            test.Init(theText, newClip, 0, theColor);
+            subtitle.Init(theText, newClip, 0, theColor);
         }
 
         public void  subtitle__newfromsound(string theText, string theAudio, GameObject sourceObj)
@@ -1539,10 +1539,10 @@ namespace posemod_yanscmds
       
         public void  subtitle__new(string theText, float theTime, GameObject sourceObj, Color theColor)
         {
-            __Thread_Subtitle test=new GameObject().AddComponent<__Thread_Subtitle>();
-            test.Yan=FindObjectOfType<YandereScript>().transform;
-            test.SourceSpot=sourceObj.transform;
-            test.Init(theText, null, theTime, theColor);
+            __Thread_Subtitle subtitle=new GameObject().AddComponent<__Thread_Subtitle>();
+            subtitle.Yan=FindObjectOfType<YandereScript>().transform;
+            subtitle.SourceSpot=sourceObj.transform;
+            subtitle.Init(theText, null, theTime, theColor);
         }
 
         public void  subtitle__new(string theText, float theTime, GameObject sourceObj)
@@ -2283,13 +2283,13 @@ namespace posemod_yanscmds
         /// </summary>
         public static void toggleallstudents(bool value)
         {
-            StudentScript kID;
-            StudentScript[] array = Resources.FindObjectsOfTypeAll<StudentScript>();
-            for (int i = 0; i < array.Length; i++)
+            StudentScript student;
+            StudentScript[] students = Resources.FindObjectsOfTypeAll<StudentScript>();
+            for (int i = 0; i < students.Length; i++)
             {
-                kID = array[i];
-                if (kID.gameObject.scene.IsValid())
-                    kID.gameObject.SetActive(value);
+                student = students[i];
+                if (student.gameObject.scene.IsValid())
+                    student.gameObject.SetActive(value);
             }
         }
 
@@ -2299,13 +2299,13 @@ namespace posemod_yanscmds
         /// </summary>
         public static void toggleallphysics(bool value)
         {
-            DynamicBone kID;
-            DynamicBone[] array = Resources.FindObjectsOfTypeAll<DynamicBone>();
-            for (int i = 0; i < array.Length; i++)
+            DynamicBone bone;
+            DynamicBone[] bones = Resources.FindObjectsOfTypeAll<DynamicBone>();
+            for (int i = 0; i < bones.Length; i++)
             {
-                kID = array[i];
-                if (kID.gameObject.scene.IsValid())
-                    kID.enabled = value;
+                bone = bones[i];
+                if (bone.gameObject.scene.IsValid())
+                    bone.enabled = value;
             }
         }
 
@@ -2332,8 +2332,8 @@ namespace posemod_yanscmds
         {
             // A 0x0 texture is only a placeholder. LoadImage resizes it to the image's real
             // dimensions.
-            var tex2=new Texture2D(0, 0);
-            tex2.LoadImage(File.ReadAllBytes(kgcorlib.Generic.GetFile(filename)));
+            var faceTexture=new Texture2D(0, 0);
+            faceTexture.LoadImage(File.ReadAllBytes(kgcorlib.Generic.GetFile(filename)));
 
             CosmeticScript cos=student.Cosmetic;
 
@@ -2343,11 +2343,11 @@ namespace posemod_yanscmds
             {
                 if (!cos.Teacher)
                 {
-                    cos.DefaultFaceTexture=tex2;
-                    cos.FaceTexture=tex2;
-                    cos.BlackFace=tex2;
-                    cos.LeftEyeRenderer.material.mainTexture=tex2;
-                    cos.RightEyeRenderer.material.mainTexture=tex2;
+                    cos.DefaultFaceTexture=faceTexture;
+                    cos.FaceTexture=faceTexture;
+                    cos.BlackFace=faceTexture;
+                    cos.LeftEyeRenderer.material.mainTexture=faceTexture;
+                    cos.RightEyeRenderer.material.mainTexture=faceTexture;
                     cos.LeftEyeRenderer.material.color=new Color(1, 1, 1);
                     cos.RightEyeRenderer.material.color=new Color(1, 1, 1);
 
@@ -2361,12 +2361,12 @@ namespace posemod_yanscmds
                     cos.CustomHair=true;
                 else
                     cos.CustomHair=false;
-                cos.FaceTextures[cos.SkinColor]=tex2;
+                cos.FaceTextures[cos.SkinColor]=faceTexture;
                 cos.MyRenderer.materials[cos.FaceID].mainTexture=cos.FaceTexture;
-                cos.FaceTexture=tex2;
-                cos.DefaultFaceTexture=tex2;
-                cos.LeftEyeRenderer.material.mainTexture=tex2;
-                cos.RightEyeRenderer.material.mainTexture=tex2;
+                cos.FaceTexture=faceTexture;
+                cos.DefaultFaceTexture=faceTexture;
+                cos.LeftEyeRenderer.material.mainTexture=faceTexture;
+                cos.RightEyeRenderer.material.mainTexture=faceTexture;
                 cos.LeftEyeRenderer.material.color=new Color(1, 1, 1);
                 cos.RightEyeRenderer.material.color=new Color(1, 1, 1);                
 
@@ -2379,17 +2379,17 @@ namespace posemod_yanscmds
             {
                 if (cos.Club==ClubType.GymTeacher)
                 {
-                    cos.MyRenderer.materials[0].mainTexture=tex2;
-                    cos.CoachFaceTexture=tex2;
-                    cos.DefaultFaceTexture=tex2;
+                    cos.MyRenderer.materials[0].mainTexture=faceTexture;
+                    cos.CoachFaceTexture=faceTexture;
+                    cos.DefaultFaceTexture=faceTexture;
                 }
                 else if (cos.Club==ClubType.Nurse)
                 {
-                    cos.NurseMaterials[1].mainTexture=tex2;
+                    cos.NurseMaterials[1].mainTexture=faceTexture;
                 }
                 else if (cos.Club==ClubType.Teacher)
                 {
-                    cos.DefaultFaceTexture=tex2;
+                    cos.DefaultFaceTexture=faceTexture;
                     cos.MyRenderer.materials[1].mainTexture=cos.DefaultFaceTexture;
                 }
             }
@@ -2402,8 +2402,8 @@ namespace posemod_yanscmds
         /// </summary>
         public static void setstudentbodytexture(StudentScript student, string filename)
         {
-            var tex1=new Texture2D(0, 0);
-            tex1.LoadImage(File.ReadAllBytes(kgcorlib.Generic.GetFile(filename)));
+            var bodyTexture=new Texture2D(0, 0);
+            bodyTexture.LoadImage(File.ReadAllBytes(kgcorlib.Generic.GetFile(filename)));
 
             CosmeticScript cos=student.Cosmetic;
 
@@ -2411,29 +2411,29 @@ namespace posemod_yanscmds
             {
                 // The index is StudentGlobals.MaleUniform, so only the uniform currently chosen
                 // for the school is replaced.
-                cos.MaleUniformTextures[StudentGlobals.MaleUniform]=tex1;
-                cos.MaleCasualTextures[StudentGlobals.MaleUniform]=tex1;
-                cos.MaleSocksTextures[StudentGlobals.MaleUniform]=tex1;
-                cos.UniformTexture=tex1;
-                cos.SocksTexture=tex1;
-                cos.CasualTexture=tex1;
+                cos.MaleUniformTextures[StudentGlobals.MaleUniform]=bodyTexture;
+                cos.MaleCasualTextures[StudentGlobals.MaleUniform]=bodyTexture;
+                cos.MaleSocksTextures[StudentGlobals.MaleUniform]=bodyTexture;
+                cos.UniformTexture=bodyTexture;
+                cos.SocksTexture=bodyTexture;
+                cos.CasualTexture=bodyTexture;
                 // Every male face-part array from slot 0 to slot 2 is pointed at the same body
                 // image.
-                cos.ForeheadTextures[0]=tex1;
-                cos.ForeheadTextures[1]=tex1;
-                cos.ForeheadTextures[2]=tex1;
-                cos.EyeTextures[0]=tex1;
-                cos.EyeTextures[1]=tex1;
-                cos.EyeTextures[2]=tex1;
-                cos.CheekTextures[0]=tex1;
-                cos.CheekTextures[1]=tex1;
-                cos.CheekTextures[2]=tex1;
-                cos.NoseTextures[0]=tex1;
-                cos.NoseTextures[1]=tex1;
-                cos.NoseTextures[2]=tex1;
-                cos.MouthTextures[0]=tex1;
-                cos.MouthTextures[1]=tex1;
-                cos.MouthTextures[2]=tex1;
+                cos.ForeheadTextures[0]=bodyTexture;
+                cos.ForeheadTextures[1]=bodyTexture;
+                cos.ForeheadTextures[2]=bodyTexture;
+                cos.EyeTextures[0]=bodyTexture;
+                cos.EyeTextures[1]=bodyTexture;
+                cos.EyeTextures[2]=bodyTexture;
+                cos.CheekTextures[0]=bodyTexture;
+                cos.CheekTextures[1]=bodyTexture;
+                cos.CheekTextures[2]=bodyTexture;
+                cos.NoseTextures[0]=bodyTexture;
+                cos.NoseTextures[1]=bodyTexture;
+                cos.NoseTextures[2]=bodyTexture;
+                cos.MouthTextures[0]=bodyTexture;
+                cos.MouthTextures[1]=bodyTexture;
+                cos.MouthTextures[2]=bodyTexture;
 
                 cos.SetMaleUniform();
             }
@@ -2442,9 +2442,9 @@ namespace posemod_yanscmds
                 // Ganguro students always use slot 7, whatever the current FemaleUniform value is.
                 if (cos.Club==ClubType.Ganguro)
                 {
-                    cos.FemaleUniformTextures[7]=tex1;
-                    cos.FemaleCasualTextures[7]=tex1;
-                    cos.FemaleSocksTextures[7]=tex1;
+                    cos.FemaleUniformTextures[7]=bodyTexture;
+                    cos.FemaleCasualTextures[7]=bodyTexture;
+                    cos.FemaleSocksTextures[7]=bodyTexture;
                     cos.UniformTexture=cos.FemaleUniformTextures[7];
                     cos.CasualTexture=cos.FemaleCasualTextures[7];
                     cos.SocksTexture=cos.FemaleSocksTextures[7];
@@ -2453,15 +2453,15 @@ namespace posemod_yanscmds
                 }
                 else if (!cos.Teacher)
                 {
-                    cos.FemaleUniformTextures[StudentGlobals.FemaleUniform]=tex1;
-                    cos.FemaleCasualTextures[StudentGlobals.FemaleUniform]=tex1;
-                    cos.FemaleSocksTextures[StudentGlobals.FemaleUniform]=tex1;
-                    cos.UniformTexture=tex1;
-                    cos.SocksTexture=tex1;
-                    cos.CasualTexture=tex1;
-                    cos.GanguroUniformTextures[StudentGlobals.FemaleUniform]=tex1;
-                    cos.GanguroCasualTextures[StudentGlobals.FemaleUniform]=tex1;
-                    cos.GanguroSocksTextures[StudentGlobals.FemaleUniform]=tex1;
+                    cos.FemaleUniformTextures[StudentGlobals.FemaleUniform]=bodyTexture;
+                    cos.FemaleCasualTextures[StudentGlobals.FemaleUniform]=bodyTexture;
+                    cos.FemaleSocksTextures[StudentGlobals.FemaleUniform]=bodyTexture;
+                    cos.UniformTexture=bodyTexture;
+                    cos.SocksTexture=bodyTexture;
+                    cos.CasualTexture=bodyTexture;
+                    cos.GanguroUniformTextures[StudentGlobals.FemaleUniform]=bodyTexture;
+                    cos.GanguroCasualTextures[StudentGlobals.FemaleUniform]=bodyTexture;
+                    cos.GanguroSocksTextures[StudentGlobals.FemaleUniform]=bodyTexture;
                     // Stockings are cleared, and both overlay textures and blend amounts are reset
                     // after SetFemaleUniform. This stops an earlier overlay from showing over the
                     // new body texture.
@@ -2481,18 +2481,18 @@ namespace posemod_yanscmds
             {
                 if (cos.Club==ClubType.GymTeacher)
                 {
-                    cos.MyRenderer.materials[1].mainTexture=tex1;
-                    cos.MyRenderer.materials[2].mainTexture=tex1;
+                    cos.MyRenderer.materials[1].mainTexture=bodyTexture;
+                    cos.MyRenderer.materials[2].mainTexture=bodyTexture;
                 }
                 else if (cos.Club==ClubType.Nurse)
                 {
-                    cos.NurseMaterials[2].mainTexture=tex1;
-                    cos.NurseMaterials[3].mainTexture=tex1;
-                    cos.NurseMaterials[4].mainTexture=tex1;
+                    cos.NurseMaterials[2].mainTexture=bodyTexture;
+                    cos.NurseMaterials[3].mainTexture=bodyTexture;
+                    cos.NurseMaterials[4].mainTexture=bodyTexture;
                 }
                 else if (cos.Club==ClubType.Teacher)
                 {
-                    cos.TeacherBodyTexture=tex1;
+                    cos.TeacherBodyTexture=bodyTexture;
                     cos.MyRenderer.materials[0].mainTexture=cos.TeacherBodyTexture;
                     cos.MyRenderer.materials[2].mainTexture=cos.TeacherBodyTexture;
                 }
@@ -2602,18 +2602,18 @@ namespace posemod_yanscmds
         /// </summary>
         public static void  physics__add(GameObject obj, float damping, float elasticity, float inert, Vector3 gravity)
         {
-            DynamicBone temp=obj.AddComponent<DynamicBone>();
-            temp.m_Root=obj.transform;
-            temp.m_Damping=damping;
-            temp.m_Elasticity=elasticity;
-            temp.m_Inert=inert;
-            temp.m_Gravity=gravity;
+            DynamicBone bone=obj.AddComponent<DynamicBone>();
+            bone.m_Root=obj.transform;
+            bone.m_Damping=damping;
+            bone.m_Elasticity=elasticity;
+            bone.m_Inert=inert;
+            bone.m_Gravity=gravity;
         }
 
         public static void  physics__add2(GameObject obj)
         {
-            DynamicBone temp=obj.AddComponent<DynamicBone>();
-            temp.m_Root=obj.transform;
+            DynamicBone bone=obj.AddComponent<DynamicBone>();
+            bone.m_Root=obj.transform;
         }
 
 
@@ -2767,8 +2767,8 @@ namespace posemod_yanscmds
         /// </summary>
         public static void notification(string text)
         {
-            NotificationManagerScript temp=FindObjectOfType<NotificationManagerScript>();
-            Dictionary<NotificationType, string> NotificationMessages=(Dictionary<NotificationType, string>)temp.GetFieldValue("NotificationMessages");
+            NotificationManagerScript notificationManager=FindObjectOfType<NotificationManagerScript>();
+            Dictionary<NotificationType, string> NotificationMessages=(Dictionary<NotificationType, string>)notificationManager.GetFieldValue("NotificationMessages");
             // Dictionary.Add throws on a duplicate key, so any earlier custom text is removed
             // before the new text is added.
             if (NotificationMessages.ContainsKey(NotificationType.Undefined))
@@ -2776,8 +2776,8 @@ namespace posemod_yanscmds
             NotificationMessages.Add(NotificationType.Undefined, text);
             // The edited dictionary is written back through the same field name that it was read
             // from.
-            temp.EditField("NotificationMessages", NotificationMessages);
-            temp.DisplayNotification(NotificationType.Undefined);
+            notificationManager.EditField("NotificationMessages", NotificationMessages);
+            notificationManager.DisplayNotification(NotificationType.Undefined);
         }
 
 
