@@ -196,7 +196,7 @@ namespace posemod_yanscmds
                 rawImage.transform.localPosition = Vector3.zero;
                 rawImage.GetComponent<RectTransform>().sizeDelta = new Vector2(512f, 512f);
                 rawImage.GetComponent<RectTransform>().localPosition = new Vector3(0f, 0f, 1f);
-                rawImage.GetComponent<RectTransform>().localScale = new Vector3(1f, 1f, 1f);
+                rawImage.GetComponent<RectTransform>().localScale = Vector3.one;
 
                 // The player's RPG camera is turned off so the portrait camera is the only one
                 // rendering.

@@ -46,7 +46,7 @@ namespace posemod_yanscmds
             float DistToYan = Vector3.Distance(Yan.position, SourceSpot.position);
             if (DistToYan < 2f)
             {
-                Subtitle.localScale = new Vector3(1f, 1f, 1f);
+                Subtitle.localScale = Vector3.one;
                 if (ASource != null) ASource.volume = 1f;
             }
             else if (DistToYan < 10f)
@@ -60,7 +60,7 @@ namespace posemod_yanscmds
             }
             else
             {
-                Subtitle.localScale = new Vector3(0f, 0f, 0f);
+                Subtitle.localScale = Vector3.zero;
                 if (ASource != null) ASource.volume = 0f;
             }
 

@@ -129,14 +129,14 @@ namespace posemod_yanscmds
                 for (int hair = 1; hair<Yan.Hairstyles.Length; hair++)
                     Yan.Hairstyles[hair].SetActive(false);
                 // Eyes are hidden by scaling them to zero, and shown again at scale 1.
-                Yan.LeftEye.localScale=new Vector3(0, 0, 0);
-                Yan.RightEye.localScale=new Vector3(0, 0, 0);
+                Yan.LeftEye.localScale=Vector3.zero;
+                Yan.RightEye.localScale=Vector3.zero;
             }
             else
             {
                 kgcorlib.YanSim.Yan.SetUniform();
-                Yan.LeftEye.localScale=new Vector3(1, 1, 1);
-                Yan.RightEye.localScale=new Vector3(1, 1, 1);
+                Yan.LeftEye.localScale=Vector3.one;
+                Yan.RightEye.localScale=Vector3.one;
                 Yan.UpdateHair();
             }
 
@@ -1644,7 +1644,6 @@ namespace posemod_yanscmds
         {
             Yan.MyController.enabled=false;
             Yan.enabled=false;
-            // Add component
 			if (Yan.gameObject.GetComponent<AIPath>()==null) Yan.gameObject.AddComponent<AIPath>();
 			AIPath navigator = Yan.gameObject.GetComponent<AIPath>();
             navigator.destination=destination;
